@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Mouse activity states returned by MouseState.GetActivity.
+/// </summary>
+public enum MouseActivity{
+	Hover,
+	Up,
+	Down,
+	Held
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Reacts when this object is the active object under a mouse Down.
+/// </summary>
+public class StartButton : MonoBehaviour {
+
+	[SerializeField] private MouseState mouseState;
+	[SerializeField] void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+		if(mouseState.GetActiveObject() == gameObject && mouseState.GetActivity() == MouseActivity.Down){
+		}
+	
+	}
+	
+}
