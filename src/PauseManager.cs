@@ -26,6 +26,7 @@ public class PauseManager : MonoBehaviour
 		}
 		set {
 			paused = value;
+			gameController.isPaused = value;
 			if (value) {
 				Time.timeScale = 0.0f;
 			} else {

@@ -218,8 +218,8 @@ public static class PlayerPrefsToFile
                     {
                         int index = c.IndexOf(key);
                         int start = index + key.Length + 1;
-                        // The length is counted from the start of the line, not from start.
-                        string value = c.Substring(start, c.Length - key.Length - 1);
+                        // Skips the space written after the '|'.
+                        string value = c.Substring(start + 1);
                         return value;
                     }
                 }

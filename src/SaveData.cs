@@ -13,7 +13,7 @@ public class SaveData
 
 	public enum Settings{
 		MUSIC_ON,
-		SOUND_FX_ON,
+		SOUND_ON,
 		WINDOWED_MODE_ON
 	}
 }

@@ -24,6 +24,7 @@ public class SoundsManager : Singleton<SoundsManager>
         {
             Debug.LogWarning("Audio Source was not assigned to sound manager");
         }
+        audioSource.Stop();
     }
 
     public bool IsSoundPlaying()
@@ -43,6 +44,8 @@ public class SoundsManager : Singleton<SoundsManager>
         }
         
         audioSource.loop = true;
+        audioSource.clip = audioClips[(int)type];
+        audioSource.Play();
     }
 
     public void Update()

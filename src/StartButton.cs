@@ -13,6 +13,7 @@ public class StartButton : MonoBehaviour {
 	void Update () {
 	
 		if(mouseState.GetActiveObject() == gameObject && mouseState.GetActivity() == MouseActivity.Down){
+			LevelManager.LoadLevels();
 		}
 	
 	}
