@@ -46,11 +46,18 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        static CircleCollider2D[] colliders;
+        static int seen = -1;
+
         /// <summary>The circle colliders of live, active objects that the circle touches.</summary>
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
         {
-            return Object.FindObjectsOfType<CircleCollider2D>().Where(c => c.enabled
-                && c.transform.position.z >= minDepth && c.transform.position.z <= maxDepth
+            if (seen != Player.changes)
+            {
+                colliders = Object.FindObjectsOfType<CircleCollider2D>();
+                seen = Player.changes;
+            }
+            return colliders.Where(c => c.enabled && c.transform.position.z >= minDepth && c.transform.position.z <= maxDepth
                 && Vector2.Distance(c.transform.position, point) <= c.radius + radius).ToArray();
         }
 

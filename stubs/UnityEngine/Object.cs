@@ -107,6 +107,7 @@ namespace UnityEngine
             transform = (Transform)AddComponent(types.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
             foreach (Type t in types.Where(t => t != typeof(RectTransform))) AddComponent(t);
             Player.objects.Add(this);
+            Player.changes++;
         }
 
         GameObject(string name) { this.name = name; }
@@ -118,6 +119,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             active = value;
+            Player.changes++;
             if (activeInHierarchy) AwakeInHierarchy();
         }
 
@@ -133,6 +135,7 @@ namespace UnityEngine
                     if (f.FieldType == typeof(string) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
                         f.SetValue(c, "");
             components.Add(c);
+            Player.changes++;
             if (!Player.building && !isAsset && activeInHierarchy) Player.Awake(c);
             return c;
         }
@@ -178,6 +181,7 @@ namespace UnityEngine
             copy.transform.parent = parent;
             copy.transform.children = new List<Transform>();
             Player.objects.Add(copy);
+            Player.changes++;
             foreach (Transform child in transform.children)
                 copy.transform.children.Add(child.gameObject.Clone(map, copy.transform).transform);
             return copy;
@@ -187,6 +191,7 @@ namespace UnityEngine
         {
             isAsset = true;
             Player.objects.Remove(this);
+            Player.changes++;
             foreach (Transform child in transform.children) child.gameObject.MarkAsset();
         }
     }

@@ -19,6 +19,8 @@ namespace UnityEngine
         public static bool quit;
 
         internal static List<GameObject> objects = new List<GameObject>();
+        /// <summary>Counts the changes to which objects and components are live and active.</summary>
+        internal static int changes;
         internal static bool building;
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> toDestroy = new List<Object>();
@@ -29,6 +31,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects) go.destroyed = true;
             objects.Clear();
+            changes++;
             coroutines.Clear();
             toDestroy.Clear();
             quit = false;
@@ -154,6 +157,7 @@ namespace UnityEngine
                 foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
                 go.transform.SetParent(null);
                 objects.Remove(go);
+                changes++;
                 foreach (Component c in go.components) c.destroyed = true;
             }
             else if (o is Component c)
