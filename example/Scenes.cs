@@ -125,7 +125,7 @@ public static class Scenes
         var tools = controllers.AddComponent<ToolSelection>();
         controllers.AddComponent<IsListenerPaused>();
         controllers.AddComponent<Test>().firePrefab = Resources.Load<GameObject>("Prefabs/obj_Fire");
-        controllers.GetComponent<Test>().pos = World(camera, 390, 481);
+        controllers.GetComponent<Test>().pos = World(camera, 130, 481);
         var spawn = controllers.AddComponent<SpawnObject>();
         spawn.prefab = Resources.Load<GameObject>("Prefabs/obj_Fire");
         spawn.pos = World(camera, 195, 518);

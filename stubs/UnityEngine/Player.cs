@@ -29,9 +29,7 @@ namespace UnityEngine
         /// <summary>Empties the world: every object is destroyed, time and settings start again.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear();
-            changes++;
+            foreach (GameObject go in objects.ToArray()) Remove(go);
             coroutines.Clear();
             toDestroy.Clear();
             quit = false;
