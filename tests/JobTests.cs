@@ -94,6 +94,7 @@ public class JobTests : GameTest
         Assert.Equal("burnt", At("Tree", 325, 444).GetComponent<Tree>().status);
         Near(World(260, 481), Character().transform.position);
         Assert.Equal("Spray", sounds.lastOneShot.name);
+        Assert.Equal(29f / 31, Find<Slider>("RemainigTrees").value, 3);
     }
 
     [Fact]
