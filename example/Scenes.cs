@@ -107,7 +107,7 @@ public static class Scenes
         sounds.audioSource = sounds.gameObject.AddComponent<AudioSource>();
         sounds.Set("audioClips", Array.ConvertAll(Enum.GetNames(typeof(SoundType)), n => new AudioClip { name = n }));
         AudioSource music = Music("MusicManager", "LevelMusic");
-        music.gameObject.AddComponent<MusicManager>().Set("winClip", new AudioClip { name = "Win" }).Set("loseClip", new AudioClip { name = "Lose" });
+        music.gameObject.AddComponent<MusicManager>().Set("winClip", new AudioClip { name = "Win", length = 3 }).Set("loseClip", new AudioClip { name = "Lose", length = 3 });
         music.gameObject.AddComponent<SetVolume>();
         TouchListener touch = new GameObject("TouchListener").AddComponent<TouchListener>()
             .Set("noSelectPrefab", Resources.Load<GameObject>("Prefabs/noSelect")).Set("lineRendererPrefab", Resources.Load<GameObject>("Prefabs/navigationLine"));

@@ -165,11 +165,15 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public AudioClip lastOneShot;
 
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float started;
 
-        public void Play() { isPlaying = true; }
+        /// <summary>A clip that does not loop ends after its length.</summary>
+        public bool isPlaying { get { return playing && clip != null && (loop || Time.realtimeSinceStartup - started < clip.length); } }
 
-        public void Stop() { isPlaying = false; }
+        public void Play() { playing = true; started = Time.realtimeSinceStartup; }
+
+        public void Stop() { playing = false; }
 
         public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
     }
