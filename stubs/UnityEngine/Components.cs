@@ -108,14 +108,11 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string name;
         internal string tag;
 
         public float length { get; internal set; }
 
         public bool IsTag(string tag) { return this.tag == tag; }
-
-        public bool IsName(string name) { return this.name == name; }
     }
 
     public class Animator : Behaviour
@@ -140,7 +137,7 @@ namespace UnityEngine
             var state = states.FirstOrDefault(s => s.heldBy != null && GetBool(s.heldBy));
             if (state.name == null) state = states.FirstOrDefault(s => s.name == played);
             if (state.name == null) state = states.FirstOrDefault();
-            return new AnimatorStateInfo { name = state.name, tag = state.tag, length = state.length };
+            return new AnimatorStateInfo { tag = state.tag, length = state.length };
         }
 
         internal override Component Copy(GameObject owner)

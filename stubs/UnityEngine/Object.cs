@@ -254,8 +254,6 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public enum Space { Self, World }
-
         internal Transform parent;
         internal List<Transform> children = new List<Transform>();
         public Vector3 position;

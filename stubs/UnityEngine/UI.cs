@@ -12,8 +12,6 @@ namespace UnityEngine
         internal int sceneIndex;
 
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1 : 0.9f; } }
     }
 }
 
@@ -68,7 +66,6 @@ namespace UnityEngine.SceneManagement
             if (ready != null)
             {
                 loading.Remove(ready);
-                ready.isDone = true;
                 pending = ready.sceneIndex;
             }
             if (pending < 0) return;
