@@ -225,9 +225,10 @@ public static class Scenes
     /// <summary>Sets a serialized field as the editor's inspector does, private ones too.</summary>
     static T Set<T>(this T component, string field, object value) where T : Component
     {
-        Type type = component.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null) type = type.BaseType;
-        type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).SetValue(component, value);
+        FieldInfo found = null;
+        for (Type type = component.GetType(); found == null; type = type.BaseType)
+            found = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+        found.SetValue(component, value);
         return component;
     }
 }

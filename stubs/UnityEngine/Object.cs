@@ -130,10 +130,9 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             // Unity's serializer gives serialized string fields "" rather than null.
-            for (Type t = type; t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (f.FieldType == typeof(string) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
-                        f.SetValue(c, "");
+            foreach (FieldInfo f in Component.Fields(type))
+                if (f.FieldType == typeof(string) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
+                    f.SetValue(c, "");
             components.Add(c);
             Player.changes++;
             if (!Player.building && !isAsset && activeInHierarchy) Player.Awake(c);
@@ -229,10 +228,17 @@ namespace UnityEngine
         internal override void RemapReferences(Dictionary<Object, Object> map)
         {
             if (this is Transform) return;
-            for (Type t = GetType(); t != typeof(Component); t = t.BaseType)
+            foreach (FieldInfo f in Fields(GetType()))
+                if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(this) is Object o && map.TryGetValue(o, out Object copy))
+                    f.SetValue(this, copy);
+        }
+
+        /// <summary>The instance fields of a component type and of its bases, private ones too.</summary>
+        internal static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(this) is Object o && map.TryGetValue(o, out Object copy))
-                        f.SetValue(this, copy);
+                    yield return f;
         }
     }
 

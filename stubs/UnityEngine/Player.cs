@@ -56,17 +56,17 @@ namespace UnityEngine
             {
                 again = false;
                 foreach (MonoBehaviour b in Behaviours())
-                    if (!b.started && b.isActiveAndEnabled && !b.destroyed)
+                    if (!b.started && b.isActiveAndEnabled)
                     {
                         b.started = true;
                         again = true;
                         Send(b, "Start");
                     }
             }
-            foreach (MonoBehaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Send(b, "Update");
+            SendAll("Update");
             Resume(wait => wait == null || wait is WaitForSeconds w && Time.time >= w.until);
             GUI.drawn.Clear();
-            foreach (MonoBehaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Send(b, "OnGUI");
+            SendAll("OnGUI");
             Resume(wait => wait is WaitForEndOfFrame);
             foreach (Object o in toDestroy.ToArray()) Remove(o);
             toDestroy.Clear();
@@ -75,7 +75,12 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours()
         {
-            return objects.ToArray().Where(go => !go.destroyed).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+            return objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+        }
+
+        static void SendAll(string message)
+        {
+            foreach (MonoBehaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Send(b, message);
         }
 
         internal static void Awake(Component c)
