@@ -193,8 +193,9 @@ public class GameMenu : MonoBehaviour
 		// than closing the app.
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			// Time scale is reset so the loaded scene does not start paused.
+			// Time scale and audio are reset so the loaded scene does not start paused.
 			Time.timeScale = 1;
+			AudioListener.pause = false;
             PlayerPrefsToFile.SetInt(SaveData.LAST_LEVEL, 1, "SaveData.dat");
 			// The music object is destroyed so the intro scene starts with its own music.
 			Destroy(Singleton<MusicManager>.Instance.gameObject);

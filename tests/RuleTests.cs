@@ -185,6 +185,7 @@ public class RuleTests : GameTest
         Start("Level2", "Android");
         Run("press Quit", "press QuitYes");
         Assert.Equal("Intro1", SceneManager.GetActiveScene().name);
+        Assert.False(AudioListener.pause);
         Assert.Equal(1, PlayerPrefsToFile.GetInt(SaveData.LAST_LEVEL));
         Assert.Equal("IntroMusic", MusicManager.Instance.GetComponent<AudioSource>().clip.name);
         Run("wait 0.05");
