@@ -67,7 +67,8 @@ public static class Host
     static void Frame()
     {
         if (Player.quit) return;
-        Player.Frame();
+        // A scene that has just loaded gets its first frame before the player can act on it.
+        if (Player.Frame()) Player.Frame();
         Input.mouseDown = Input.mouseHeld = Input.mouseUp = false;
         Input.keyDown = KeyCode.None;
         Input.touches = new UnityEngine.Touch[0];
@@ -117,7 +118,7 @@ public static class Host
         if (go.GetComponent<House>() != null) text.Append(" " + go.GetComponent<House>().status);
         var character = go.GetComponent<Character>();
         if (character != null)
-            text.Append(" tool " + new[] { "Dig", "Water", "Cut" }[character.charAnimator.GetInteger("Tool")] + (character.isMoving ? " moving" : "") + (character.isDoingAction ? " acting" : ""));
+            text.Append(" tool " + new[] { "Dig", "Water", "Cut" }[go.GetComponent<Animator>().GetInteger("Tool")] + (character.isMoving ? " moving" : "") + (character.isDoingAction ? " acting" : ""));
         if (go.transform.rotation.z != 0) text.Append(" turned " + (2 * Math.Atan2(go.transform.rotation.z, go.transform.rotation.w) * 180 / Math.PI).ToString("F2"));
         var image = go.GetComponent<Image>();
         if (image != null) text.Append((image.sprite != null ? " sprite " + image.sprite.name : "") + (image.color.a < 1 ? " alpha " + image.color.a : ""));

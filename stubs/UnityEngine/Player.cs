@@ -48,7 +48,8 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) go.AwakeInHierarchy();
         }
 
-        public static void Frame()
+        /// <summary>One frame; true if a scene was loaded at its end.</summary>
+        public static bool Frame()
         {
             Time.Advance();
             bool again = true;
@@ -70,7 +71,7 @@ namespace UnityEngine
             Resume(wait => wait is WaitForEndOfFrame);
             foreach (Object o in toDestroy.ToArray()) Remove(o);
             toDestroy.Clear();
-            SceneManager.LoadPending();
+            return SceneManager.LoadPending();
         }
 
         static List<MonoBehaviour> Behaviours()

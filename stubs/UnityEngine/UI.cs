@@ -59,8 +59,8 @@ namespace UnityEngine.SceneManagement
 
         static int IndexOf(string sceneName) { return buildList.FindIndex(s => s.name == sceneName); }
 
-        /// <summary>The end of a frame: a scene asked for is loaded in place of the active one.</summary>
-        internal static void LoadPending()
+        /// <summary>The end of a frame: a scene asked for is loaded in place of the active one; true if one was.</summary>
+        internal static bool LoadPending()
         {
             AsyncOperation ready = loading.FirstOrDefault(o => o.allowSceneActivation);
             if (ready != null)
@@ -68,7 +68,7 @@ namespace UnityEngine.SceneManagement
                 loading.Remove(ready);
                 pending = ready.sceneIndex;
             }
-            if (pending < 0) return;
+            if (pending < 0) return false;
             int index = pending;
             pending = -1;
             foreach (GameObject go in Player.objects.ToArray())
@@ -77,6 +77,7 @@ namespace UnityEngine.SceneManagement
             active = new Scene { buildIndex = index, name = buildList[index].name };
             Time.timeSinceLevelLoad = 0;
             Player.Build(buildList[index].build);
+            return true;
         }
     }
 }
