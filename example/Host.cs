@@ -27,8 +27,14 @@ public static class Host
         if (words.Length == 0) return !Player.quit;
         switch (words[0])
         {
+            case "move":
             case "click":
                 Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), Screen.height - float.Parse(words[2], CultureInfo.InvariantCulture));
+                if (words[0] == "move")
+                {
+                    Frame();
+                    break;
+                }
                 Input.mouseDown = Input.mouseHeld = true;
                 Touch(TouchPhase.Began);
                 Frame();

@@ -30,8 +30,7 @@ public class JobTests : GameTest
     {
         Start("Menu");
         int level = GameState.currentLevel;
-        Input.mousePosition = new Vector3(488, Screen.height - 250);
-        Run("wait 0.05");
+        Run("move 488 250");
         Assert.True(Find<Renderer>("TitleStartOver").enabled);
         Run("click 488 250");
         Assert.Equal(level, SceneManager.GetActiveScene().buildIndex);
