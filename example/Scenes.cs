@@ -1,7 +1,7 @@
 // Stands in for the editor's assets: the build list of scenes, each scene's and prefab's objects
 // with the serialized fields that the scripts read, and blank placeholder art and clips.
 using System;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -225,10 +225,7 @@ public static class Scenes
     /// <summary>Sets a serialized field as the editor's inspector does, private ones too.</summary>
     static T Set<T>(this T component, string field, object value) where T : Component
     {
-        FieldInfo found = null;
-        for (Type type = component.GetType(); found == null; type = type.BaseType)
-            found = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-        found.SetValue(component, value);
+        Component.Fields(component.GetType()).First(f => f.Name == field).SetValue(component, value);
         return component;
     }
 }

@@ -234,7 +234,7 @@ namespace UnityEngine
         }
 
         /// <summary>The instance fields of a component type and of its bases, private ones too.</summary>
-        internal static IEnumerable<FieldInfo> Fields(Type type)
+        public static IEnumerable<FieldInfo> Fields(Type type)
         {
             for (Type t = type; t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
