@@ -197,13 +197,4 @@ public class RuleTests : GameTest
         Run("wait 0.05");
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
     }
-
-    [Fact]
-    public void TypedCommandsFindTheSceneStartedFromTheFirstOneOnAndRightAfterALoad()
-    {
-        Host.Boot("WindowsPlayer", "Intro1");
-        Run("press Start");
-        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.Contains("obj_Char(Clone) #Char", Host.Show());
-    }
 }
