@@ -82,9 +82,8 @@ public static class PlayerPrefsToFile
             content = Decrypt(content);
             sr.Close();
 
-            // This is a substring test, but only lines whose key matches exactly get replaced. If
-            // the key appears only inside another key, nothing is replaced and no line is added.
-            if (content.Contains(key))
+            // A line whose key matches exactly is replaced; otherwise a line is added.
+            if (CheckKey(key, FileName))
             {
                 string[] cont_lines = content.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 for (int i = 0; i < cont_lines.Length; i++)
@@ -128,9 +127,8 @@ public static class PlayerPrefsToFile
                 string[] cont_lines = con.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 foreach (string c in cont_lines)
                 {
-                    // Unlike GetInt, this is a plain substring test, so a key that is part of
-                    // another key, such as "a" inside "a.x", can match the wrong line first.
-                    if (c.Contains(key))
+                    // Matches only when the text before the first '|' equals the key exactly.
+                    if (c.CustomStringContains(key))
                     {
                         int index = c.IndexOf(key);
                         int start = index + key.Length + 1;
@@ -172,7 +170,7 @@ public static class PlayerPrefsToFile
             content = Decrypt(content);
             sr.Close();
 
-            if (content.Contains(key))
+            if (CheckKey(key, FileName))
             {
                 string[] cont_lines = content.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 for (int i = 0; i < cont_lines.Length; i++)
@@ -214,7 +212,7 @@ public static class PlayerPrefsToFile
                 string[] cont_lines = con.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 foreach (string c in cont_lines)
                 {
-                    if (c.Contains(key))
+                    if (c.CustomStringContains(key))
                     {
                         int index = c.IndexOf(key);
                         int start = index + key.Length + 1;
@@ -253,7 +251,7 @@ public static class PlayerPrefsToFile
             content = Decrypt(content);
             sr.Close();
 
-            if (content.Contains(key))
+            if (CheckKey(key, FileName))
             {
                 string[] cont_lines = content.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 for (int i = 0; i < cont_lines.Length; i++)
@@ -295,7 +293,7 @@ public static class PlayerPrefsToFile
                 string[] cont_lines = con.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 foreach (string c in cont_lines)
                 {
-                    if (c.Contains(key))
+                    if (c.CustomStringContains(key))
                     {
                         int index = c.IndexOf(key);
                         int start = index + key.Length + 1;
@@ -343,7 +341,7 @@ public static class PlayerPrefsToFile
             content = Decrypt(content);
             sr.Close();
 
-            if (content.Contains(key))
+            if (CheckKey(key, FileName))
             {
                 string[] cont_lines = content.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 for (int i = 0; i < cont_lines.Length; i++)

@@ -96,6 +96,16 @@ public class RuleTests : GameTest
         Assert.Equal(new Vector3(3, 4, 5).ToString(), PlayerPrefsToFile.GetVector3("place", Vector3.zero).ToString());
         Assert.Equal(1, PlayerPrefsToFile.GetQuaternion("turn", Quaternion.identity).z);
 
+        // Keys that stand inside earlier keys: "level", "speed", "player", "music".
+        PlayerPrefsToFile.SetInt("eve", 2);
+        PlayerPrefsToFile.SetFloat("pee", 2.5f);
+        PlayerPrefsToFile.SetString("layer", "Bo");
+        PlayerPrefsToFile.SetBool("us", true);
+        Assert.Equal(2, PlayerPrefsToFile.GetInt("eve"));
+        Assert.Equal(2.5f, PlayerPrefsToFile.GetFloat("pee"));
+        Assert.Equal("Bo", PlayerPrefsToFile.GetString("layer"));
+        Assert.True(PlayerPrefsToFile.GetBool("us"));
+
         PlayerPrefsToFile.Delete("spot");
         Assert.False(PlayerPrefsToFile.CheckKey("spot.x"));
         Assert.True(PlayerPrefsToFile.CheckKey("level"));
