@@ -458,8 +458,11 @@ public class Character : MonoBehaviour {
                 TouchListener.Instance.showNoSelect = true;
                 intrerupted = true;
 
-                //Snap to last position
-                transform.position = path1[i - 1];
+                //Snap to last position; on the first point the character stays where it is
+                if (i > 0)
+                {
+                    transform.position = path1[i - 1];
+                }
 
                 doActionAfterMove = false;
                 break;

@@ -157,6 +157,14 @@ public class RuleTests : GameTest
         Near(World(910, 333), Character().transform.position);
         Assert.NotNull(At("Fire", 715, 222));
         Assert.False(Character().doActionAfterMove);
+
+        Start("Level2");
+        Run("click 845 296");
+        Vector2 standing = Character().transform.position;
+        Object.Instantiate(Resources.Load<GameObject>("Prefabs/obj_Fire"), standing, Quaternion.identity);
+        Run("click 845 296", "wait 0.2");
+        Assert.False(Character().IsMoving());
+        Near(standing, Character().transform.position);
     }
 
     [Fact]
