@@ -61,8 +61,8 @@ public class RemainingHouses : MonoBehaviour
 
 	    int actualNum = Utilities.CountAvailableHouses(GO_Houses, GO_Fires);
 
-		// Reaching exactly zero spare houses sets the flag.
-		if (actualNum - delta == 0)
+		// Reaching zero spare houses, or jumping past it, sets the flag.
+		if (actualNum - delta <= 0)
 		{
 			noHousesLeft = true;
 
@@ -82,10 +82,13 @@ public class RemainingHouses : MonoBehaviour
 		if (actualNum - delta >= Parent.GetChildCount())
 			return;
 
-		// Hides only the marker at the current index; markers above it stay hidden from earlier
-		// frames.
-		GameObject obj = Parent.GetChild(actualNum - delta).gameObject;
-		obj.SetActive(false);
+		// Hides every marker from the current spare count upward, so markers stay in step even if
+		// several houses are lost in one frame.
+		for (int i = actualNum - delta; i < Parent.childCount; i++)
+		{
+			GameObject obj = Parent.GetChild(i).gameObject;
+			obj.SetActive(false);
+		}
 	}
 
 

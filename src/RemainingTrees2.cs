@@ -68,7 +68,7 @@ public class RemainingTrees2 : MonoBehaviour
 
 	    int actualNum = Utilities.CountAvailableTrees(GO_Trees, GO_Fires);
 		
-		if (actualNum - delta == 0)
+		if (actualNum - delta <= 0)
 		{
 			noTreesLeft = true;
 		}

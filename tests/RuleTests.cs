@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -195,6 +196,13 @@ public class RuleTests : GameTest
         Run("wait 3.5");
         Assert.Equal("Level2", SceneManager.GetActiveScene().name);
         Assert.Single(GameObject.FindGameObjectsWithTag("Fire"));
+
+        // Nine trees at once take the spare count from 8 past zero.
+        Start("Level1");
+        foreach (LevelObject tree in ((LevelObject[])GameState.levelsData[0]).Where(o => o.name == "obj_Tree").Take(9))
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/obj_Fire"), World(tree.x, tree.y), Quaternion.identity);
+        Run("wait 0.05");
+        Assert.True(Object.FindObjectOfType<GameController>().userLose);
     }
 
     [Fact]
