@@ -45,9 +45,8 @@ public class GameController : MonoBehaviour
 
     IEnumerator FadeIn(int waitTime)
     {
-        // Delay is 2 / roomSpeed seconds; with roomSpeed 30 the integer division gives 0, so each
-        // step waits about one frame.
-        yield return new WaitForSeconds(waitTime / GameState.roomSpeed);
+        // Delay is 2 / roomSpeed seconds; with roomSpeed 30 each step waits about 0.067 s.
+        yield return new WaitForSeconds((float)waitTime / GameState.roomSpeed);
 
         if (rectAlpha > 0)
         {
@@ -164,11 +163,11 @@ public class GameController : MonoBehaviour
         if (overlayType == "user_wins")
         {
             // Build indices that are multiples of 10 end a chapter; e.g. index 20 is chapter 2,
-            // saves 13 and loads "Intro3".
+            // saves 21 and loads "Intro3".
             if (SceneManager.GetActiveScene().buildIndex % 10 == 0)
             {
                 int chapter = (SceneManager.GetActiveScene().buildIndex / 10);
-                PlayerPrefsToFile.SetInt(SaveData.LAST_LEVEL, 10 + chapter + 1, "SaveData.dat");
+                PlayerPrefsToFile.SetInt(SaveData.LAST_LEVEL, 10 * chapter + 1, "SaveData.dat");
                 SceneManager.LoadScene("Intro" + (chapter + 1));
             }
             else
@@ -194,6 +193,7 @@ public class GameController : MonoBehaviour
         
         GUI.depth = -2;
         GUI.DrawTexture(new Rect(0,0,Screen.width, Screen.height), rectTexture);
+        Destroy(rectTexture);
         
         if (overlayType == "user_wins" || overlayType == "user_lose")
         {

@@ -99,6 +99,7 @@ public class MainMenuButtons : MonoBehaviour
         // A lower GUI.depth draws this script's GUI above other scripts' OnGUI output.
         GUI.depth = -1;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeTexture);
+        Destroy(fadeTexture);
     }
 
     public void ClickEventHandler(object sender, System.EventArgs e)
@@ -119,7 +120,7 @@ public class MainMenuButtons : MonoBehaviour
         while(rectAlpha < 1.0f)
         {
             rectAlpha += 0.05f;
-            yield return new WaitForSeconds(waitTime / GameState.roomSpeed);
+            yield return new WaitForSeconds((float)waitTime / GameState.roomSpeed);
         }
         LevelManager.LoadLevels();
     }

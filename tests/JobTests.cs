@@ -22,6 +22,8 @@ public class JobTests : GameTest
         Assert.Contains("gui Images/Menuoverlay (428, 412, 118x107)", shown);
         Assert.Contains("gui fade 0.05", shown);
         Run("wait 1");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Run("wait 1");
         Assert.Equal(level, SceneManager.GetActiveScene().buildIndex);
     }
 
