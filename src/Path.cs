@@ -76,6 +76,7 @@ public static class Path
 					for(int z = 0; z < j-i; z++){
 						Path.RemoveAt(i+1);
 					}
+					j = i;
 				}
 			}
 		}
