@@ -446,7 +446,7 @@ public class Character : MonoBehaviour {
 
     public IEnumerator MovePath()
     {
-        bool intrerupted = false;
+        bool interrupted = false;
         // Paths of three or more points play the running animation.
         charAnimator.SetBool("Running", path1.Length > 2);
         for (int i = 0; i < path1.Length; )
@@ -456,7 +456,7 @@ public class Character : MonoBehaviour {
             if (!Path.IsAllowedPathPoint(path1[i]))
             {
                 TouchListener.Instance.showNoSelect = true;
-                intrerupted = true;
+                interrupted = true;
 
                 //Snap to last position; on the first point the character stays where it is
                 if (i > 0)
@@ -501,7 +501,7 @@ public class Character : MonoBehaviour {
         }
 
         // Snaps exactly onto the final point to remove the leftover under 0.005.
-        if (path1.Length > 0 && !intrerupted)   //Snap to last position
+        if (path1.Length > 0 && !interrupted)   //Snap to last position
         {
             transform.position = path1[path1.Length - 1];
         }

@@ -30,7 +30,7 @@ public class GameMenu : MonoBehaviour
 	
 	private bool returnToPause = false;
 	
-	private Character charcater;
+	private Character character;
 
     void Start()
     {
@@ -38,7 +38,7 @@ public class GameMenu : MonoBehaviour
 		MusicToggle.isOn = PlayerPrefsToFile.GetBool(SaveData.settings.MUSIC_ON, true, "SaveData.dat");
 		SoundToggle.isOn = PlayerPrefsToFile.GetBool(SaveData.settings.SOUND_ON, true, "SaveData.dat");
 
-		charcater = FindObjectOfType<Character>();
+		character = FindObjectOfType<Character>();
     }
 
 
