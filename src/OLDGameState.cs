@@ -1,6 +1,4 @@
 using System.Collections;
-using R = UnityEngine.Rect;
-using S = UnityEngine.Screen;
 
 public static class GameState
 {

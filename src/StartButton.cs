@@ -6,7 +6,7 @@ using UnityEngine;
 public class StartButton : MonoBehaviour {
 
 	[SerializeField] private MouseState mouseState;
-	[SerializeField] void Start () {
+	void Start () {
 	}
 	
 	// Update is called once per frame
