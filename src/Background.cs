@@ -26,7 +26,7 @@ public class Background : MonoBehaviour
 
     void changeLevel()
     {
-        SpriteRenderer spriteRenderer = (SpriteRenderer)GetComponent<Renderer>(); 
+        SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
 
         // The path is built from the level number, for example level 3 loads "Images/bg_Level3"; a
         // missing image leaves the sprite null.

@@ -24,8 +24,7 @@ public class FUIBase {
   /// the flip moves it.
   /// </summary>
   protected Vector2 getDownTouchPos() {
-    Vector2 rp = UtilsUI.getTouchPos("down");
-    Vector2 result = new Vector2(rp.x, rp.y);
+    Vector2 result = UtilsUI.getTouchPos("down");
     result.y = Screen.height - result.y;
 
     if (result.x != -1) {
@@ -39,8 +38,7 @@ public class FUIBase {
   }
 
   protected Vector2 getUpTouchPos() {
-    Vector2 rp = UtilsUI.getTouchPos("up");
-    Vector2 result = new Vector2(rp.x, rp.y);
+    Vector2 result = UtilsUI.getTouchPos("up");
     result.y = Screen.height - result.y;
 
     if (result.x != -1) {

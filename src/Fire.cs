@@ -47,12 +47,11 @@ public class Fire : SceneObject
 	{
 		GameObject fire_prefab = (GameObject) Resources.Load ("Prefabs/obj_Fire");
 
-		Vector2 next = Vector2.zero;
 		List<Vector2> check_new_fire = new List<Vector2>();
 
 		// Cells directly above and below are two half-steps apart in y, since neighbouring columns
 		// sit offset by one snap_y.
-		next = new Vector2(this.transform.position.x, this.transform.position.y - 2 * DefaultConstants.snap_y );
+		Vector2 next = new Vector2(this.transform.position.x, this.transform.position.y - 2 * DefaultConstants.snap_y );
 		int candidate = CheckTerrain (next);
 		while (candidate > 0) {
 			check_new_fire.Add(next);
@@ -101,8 +100,6 @@ public class Fire : SceneObject
 		} 
 		catch {
 		}
-
-		check_new_fire = null;
 	}
 
 	/// <summary>
@@ -182,8 +179,7 @@ public class Fire : SceneObject
 			i++;
 			int rand = Random.Range (1, 6);
 			
-			Vector2 next = Vector2.zero;
-			next = new Vector2 (this.transform.position.x - DefaultConstants.snap_x, this.transform.position.y + DefaultConstants.snap_y);
+			Vector2 next = new Vector2 (this.transform.position.x - DefaultConstants.snap_x, this.transform.position.y + DefaultConstants.snap_y);
 
 			GameObject fire = Utilities.InstancePosition(next, "Fire", 0.001f);
 			GameObject ground = Utilities.InstancePosition(next, "Ground", 0.001f);

@@ -208,12 +208,12 @@ public class GameController : MonoBehaviour
             {
                 // Scales the overlay to screen width while keeping its aspect; e.g. a 1000x500
                 // image on a 2000-wide screen is 1000 high.
-                float winOverlayHeight = winOverlay.height / ((float)winOverlay.width / (float)Screen.width);
+                float winOverlayHeight = winOverlay.height / ((float)winOverlay.width / Screen.width);
                 GUI.DrawTexture(new Rect(overlayX, (Screen.height - winOverlayHeight) / 2, Screen.width, winOverlayHeight), winOverlay);
             }
             else if (overlayType == "user_lose")
             {
-                float loseOverlayHeight = loseOverlay.height / ((float)loseOverlay.width / (float)Screen.width);
+                float loseOverlayHeight = loseOverlay.height / ((float)loseOverlay.width / Screen.width);
                 GUI.DrawTexture(new Rect(overlayX, (Screen.height - loseOverlayHeight) / 2, Screen.width,loseOverlayHeight), loseOverlay);
             }
         }

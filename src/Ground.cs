@@ -64,17 +64,13 @@ public class Ground : SceneObject {
 	/// </summary>
 	bool FireRestartCondition()
 	{
-		bool return_value = false;
-		
 		GameObject player = Utilities.InstancePosition (this.transform.position, "Char", 0.001f);
 		Character character = FindObjectOfType<Character>();
 		GameController gamecontroller = FindObjectOfType<GameController>();
 		
-		return_value = (player == null
-		                && !character.IsMovePathPoint(this.transform.position)
-		                && !gamecontroller.isPaused
-		                && Vector2.Distance(FindObjectOfType<Character>().actionTarget, this.transform.position) > 0.1);
-
-		return return_value;
+		return (player == null
+		        && !character.IsMovePathPoint(this.transform.position)
+		        && !gamecontroller.isPaused
+		        && Vector2.Distance(character.actionTarget, this.transform.position) > 0.1);
 	}
 }

@@ -14,7 +14,7 @@ public class PauseManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        gameController = FindObjectOfType<GameController>().GetComponent<GameController>();
+        gameController = FindObjectOfType<GameController>();
 	}
 
     /// <summary>

@@ -284,9 +284,7 @@ public class TouchListener : MonoBehaviour {
 			// The reverse search runs target to character, so reversing it gives character to
 			// target order.
 			movePath.Reverse();
-			ArrayList tmpMP = movePath;
-			tmpMP = Path.AlignMovePath(tmpMP);
-			movePath = tmpMP;
+			movePath = Path.AlignMovePath(movePath);
 			if(movePath.Count == 0){
 				movePath = tmpAlternativePath;
 			}else if(movePath.Count > 0 && tmpAlternativePath.Count > 0){

@@ -45,12 +45,11 @@ public class Tree : SceneObject {
     /// starts only then. At expiry the tree reignites if allowed, otherwise a new delay is drawn.
     /// </summary>
     private void fireRestartCheck() {
-        GameObject fire = Utilities.InstancePosition((Vector2)transform.position, "Fire", 0.001f);
+        GameObject fire = Utilities.InstancePosition(transform.position, "Fire", 0.001f);
         
         if (fire == null && status == "burnt") {
             if (Time.timeSinceLevelLoad > fire_restart_time) {
-                bool needRestart = FireRestartCondition();
-                if (needRestart) {
+                if (FireRestartCondition()) {
                     GameObject firePrefab = Resources.Load<GameObject>("Prefabs/obj_Fire");
                     Instantiate(firePrefab, transform.position, Quaternion.identity);
                 } else {
@@ -69,16 +68,12 @@ public class Tree : SceneObject {
     /// or the game is paused, or the tree is within 0.1 of the action target.
     /// </summary>
     private bool FireRestartCondition() {
-        bool needsRestart = false;
-        
-        GameObject Char = Utilities.InstancePosition((Vector2)transform.position, "Char", 0.001f);
+        GameObject Char = Utilities.InstancePosition(transform.position, "Char", 0.001f);
         Character c = FindObjectOfType<Character>();
         GameController gc = FindObjectOfType<GameController>();
-        needsRestart = Char == null &&
-        !c.IsMovePathPoint((Vector2)transform.position) &&
+        return Char == null &&
+        !c.IsMovePathPoint(transform.position) &&
         !gc.isPaused &&
-        Vector2.Distance(FindObjectOfType<Character>().actionTarget, (Vector2)transform.position) > 0.1;
-        
-        return needsRestart;
+        Vector2.Distance(c.actionTarget, transform.position) > 0.1;
     }
 }
