@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The rules that the jobs rest on, and the branches that no job's test takes.</summary>
+/// <summary>The rules that the game rests on, and the branches that no gameplay test takes.</summary>
 public class RuleTests : GameTest
 {
     [Fact]

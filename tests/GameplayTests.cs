@@ -9,8 +9,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-/// <summary>One test a job of the design's list, on the example's scenes with the typed commands.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game does, on the example's scenes with the typed commands.</summary>
+public class GameplayTests : GameTest
 {
     [Fact]
     public void MainMenuHighlightsTheHoveredButtonAndStartFadesIntoTheLevel()
