@@ -99,7 +99,6 @@ public class TouchListener : MonoBehaviour {
 				tmp[i] = (Vector2)movePath[i];
 			}
 			NavigationBuilder.nb.GenerateNavigation(tmp);
-			GameObject navigationStep = (GameObject)Resources.Load("Prefabs/navigationLine");
 		}
 	}
 	
